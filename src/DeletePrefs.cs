@@ -1,0 +1,19 @@
+using UnityEngine;
+
+
+public class DeletePrefs : MonoBehaviour {
+	public DeletePrefs() {}
+	// Use this for initialization
+	void Start () 
+	{
+		// Runs once when this component starts, so every saved player setting is erased before
+		// play.
+		PlayerPrefs.DeleteAll();
+	}
+	
+	// Update is called once per frame
+	void Update () 
+	{
+	
+	}
+}
