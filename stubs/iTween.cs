@@ -54,7 +54,7 @@ public class iTween : MonoBehaviour {
 	void Update() {
 		elapsed += Time.deltaTime;
 		float k = elapsed >= time ? 1 : elapsed / time;
-		Vector3 value = from + (to - from) * k;
+		Vector3 value = k < 1 ? from + (to - from) * k : to;
 		if (kind == "shake" && k < 1)
 			value = from + new Vector3(amount.x * Shake(), amount.y * Shake(), amount.z * Shake());
 		if (kind == "scale") transform.localScale = value;
