@@ -139,7 +139,9 @@ public class JobTests {
 		Transform wall = Game.Find("wallProp").transform;
 		Assert.Equal(1.257796f, wall.position.y);
 		Assert.True(Get<PropControls>().SQiangBiAudio.isPlaying);
-		Play("wait 5", "enter WallCoin", "wait 9");
+		Play("wait 12");
+		Assert.Equal(-1.468445f, wall.position.y);
+		Play("enter WallCoin", "wait 7", "enter WallCoin", "wait 9");
 		Assert.Equal(1.257796f, wall.position.y);
 		Play("wait 9");
 		Assert.Equal(-1.468445f, wall.position.y);
