@@ -33,8 +33,7 @@ public class CoinSpawner : MonoBehaviour {
 	
 	void Update()
 	{
-		// Runs on even frames only but subtracts one frame's deltaTime each time, so a 30 s timer
-		// takes about 60 s of real time.
+		// Runs on even frames only, so each pass subtracts two frames' deltaTime.
 		if(Time.frameCount % 2 == 0)
 		{
 			if(CoinTimer<=0)
@@ -50,7 +49,7 @@ public class CoinSpawner : MonoBehaviour {
 			else
 			{
 				if(coinManager.coins < coinManager.autoSpawner){
-					CoinTimer -=Time.deltaTime;
+					CoinTimer -=Time.deltaTime * 2;
 				}
 				else{
 					// At or above the cap the timer holds at 30, so a full wait starts once coins

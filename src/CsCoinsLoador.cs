@@ -14,8 +14,7 @@ public class CsCoinsLoador : MonoBehaviour {
 	
 	//ColorChange
 	public float scoreColorSpeed;
-	private bool isChangeColor;
-	private string colorChangeType;
+	private Dictionary<GameObject, string> colorChangeType = new Dictionary<GameObject, string>();
 
 	#region Singleton implementation of class CsCoinsLoador
  
@@ -83,13 +82,11 @@ public class CsCoinsLoador : MonoBehaviour {
 						iTween.Hash(
 						"y",CoinsTextPos_y + upHeight,
 						"time",0.5f,
-						"oncomplete","ChangeImageToLight","oncompletetarget",gameObject));
+						"oncomplete","ChangeImageToLight","oncompletetarget",gameObject,"oncompleteparams",obj));
 		
 		
-			// These fields are shared by all running fades. A new call sets every fade back to
-			// Deep, and the first loop to end clears isChangeColor for all of them.
-			isChangeColor = true;
-			colorChangeType = "Deep";
+			// Each image keeps its own mode until its fade ends.
+			colorChangeType[obj] = "Deep";
 		    StartCoroutine(ChangeObjColor(obj));
 		
 	}
@@ -113,11 +110,11 @@ public class CsCoinsLoador : MonoBehaviour {
 	
 	IEnumerator ChangeObjColor(GameObject targetObj)
 	{
-		while(isChangeColor)
+		while(colorChangeType.ContainsKey(targetObj))
 		{
 			Color def = targetObj.renderer.material.GetColor("_TintColor");
 			Color target;
-			switch(colorChangeType){
+			switch(colorChangeType[targetObj]){
 			case "Deep":
 				target = new Color(def.r,def.g,def.b,0.8f);
 				// Deep raises alpha toward 0.8 each fixed step. Light lowers it toward 0 and ends
@@ -130,7 +127,7 @@ public class CsCoinsLoador : MonoBehaviour {
 			case "Light":
 				target = new Color(def.r,def.g,def.b,0.0f);
 				if(def.a < 0.005){
-					isChangeColor = false;
+					colorChangeType.Remove(targetObj);
 				}else{
 				targetObj.renderer.material.SetColor("_TintColor",
 					Color.Lerp(def,target,Time.deltaTime * scoreColorSpeed));
@@ -143,9 +140,9 @@ public class CsCoinsLoador : MonoBehaviour {
 		StopAnnimation(targetObj);
 	}
 	
-	private void ChangeImageToLight()
+	private void ChangeImageToLight(GameObject obj)
 	{
-		colorChangeType = "Light";
+		colorChangeType[obj] = "Light";
 	}
 	
 	private void StopAnnimation(GameObject targetObj)

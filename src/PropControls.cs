@@ -337,6 +337,7 @@ public class PropControls : MonoBehaviour
 		if(isWallDowning)
 		{
 			iTween.Stop(wallProp);
+			isWallDowning = false;
 			upNum = 0;
 			totalTime = 0;
 		}

@@ -1,6 +1,7 @@
 // Stand-in for the iTween tweening plug-in: ScaleTo, MoveTo and ShakePosition change their target
 // over "time" seconds of game time, then set the end value and send "oncomplete" to
-// "oncompletetarget" (else the target). A new tween of the same kind replaces the running one.
+// "oncompletetarget" (else the target), with "oncompleteparams".
+// A new tween of the same kind replaces the running one.
 using System.Collections;
 using UnityEngine;
 
@@ -10,6 +11,7 @@ public class iTween : MonoBehaviour {
 	float time, elapsed;
 	string oncomplete;
 	GameObject oncompletetarget;
+	object oncompleteparams;
 
 	public static Hashtable Hash(params object[] args) {
 		Hashtable hash = new Hashtable();
@@ -48,6 +50,7 @@ public class iTween : MonoBehaviour {
 		tween.time = (float)args["time"];
 		tween.oncomplete = args["oncomplete"] as string;
 		tween.oncompletetarget = args["oncompletetarget"] as GameObject ?? target;
+		tween.oncompleteparams = args["oncompleteparams"];
 		return tween;
 	}
 
@@ -61,7 +64,7 @@ public class iTween : MonoBehaviour {
 		else transform.position = value;
 		if (k < 1) return;
 		Destroy(this);
-		if (oncomplete != null) oncompletetarget.SendMessage(oncomplete);
+		if (oncomplete != null) oncompletetarget.SendMessage(oncomplete, oncompleteparams);
 	}
 
 	static float Shake() { return Random.Range(-100, 101) / 100f; }

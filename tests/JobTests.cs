@@ -64,10 +64,10 @@ public class JobTests {
 
 	[Fact]
 	public void AFreeCoinComesEachTimerCycleBelowTheCap() {
-		Play("wait 61");
+		Play("wait 31");
 		Assert.Equal(21, Coins.coins);
 		Coins.coins = 50;
-		Play("wait 61");
+		Play("wait 31");
 		Assert.Equal(50, Coins.coins);
 	}
 
@@ -145,6 +145,9 @@ public class JobTests {
 		Assert.Equal(1.257796f, wall.position.y);
 		Play("wait 9");
 		Assert.Equal(-1.468445f, wall.position.y);
+		FillSet(2);
+		Play("tap CollectButton", "wait 1", "tap Wall_2", "enter WallCoin", "wait 12.5", "enter WallCoin", "wait 3.5", "enter WallCoin", "wait 14");
+		Assert.Equal(1.257796f, wall.position.y);
 	}
 
 	[Fact]
