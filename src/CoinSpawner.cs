@@ -67,10 +67,6 @@ public class CoinSpawner : MonoBehaviour {
 			if (Input.GetTouch(0).phase == TouchPhase.Began){
 				Touch touch = Input.GetTouch(0);
 				
-				Vector2 touchPos = touch.position; 
-				
-				Vector3 p = new Vector3(touchPos.x , touchPos.y , 0);
-				
 				rays = Camera.mainCamera.ScreenPointToRay(touch.position);
 					Debug.Log("StorePlugin Plane is Open: " + StorePlugin.Instance.PlaneisOpen + " UI_PLANE_IS_OPEN: " + ButtonScripts.UI_PLANE_IS_OPEN );
 					
@@ -117,7 +113,7 @@ public class CoinSpawner : MonoBehaviour {
 		// first drop, not the last. Five quick drops stay locked for the rest of that window.
 		if(inputNum > 0)
 		{
-			if(mitavel_timer(3.0f))
+			if(TimerElapsed(3.0f))
 			{
 				inputNum = 0;
 			}
@@ -199,7 +195,7 @@ public class CoinSpawner : MonoBehaviour {
 	/// Accumulates deltaTime across calls into newTime and restarts from zero once past time. A
 	/// second caller would shift the same window.
 	/// </summary>
-	private bool mitavel_timer(float time)
+	private bool TimerElapsed(float time)
 	{
 		newTime += Time.deltaTime;
 		if(newTime > time)
@@ -256,9 +252,9 @@ public class CoinSpawner : MonoBehaviour {
 	/// <summary>
 	/// Pushes the new coin down with a force of 10 along -Y, so the prefab needs a Rigidbody.
 	/// </summary>
-	public void SpawnerCoin(Vector3 postion)
+	public void SpawnerCoin(Vector3 position)
 	{
-		GameObject g = (GameObject)Instantiate(Resources.Load("Prefabs/SelfCoin"),postion,Coin.rotation);
+		GameObject g = (GameObject)Instantiate(Resources.Load("Prefabs/SelfCoin"),position,Coin.rotation);
 		g.name = Coin.name;
 		g.transform.parent = GameObject.Find("SelfCoins").transform;
 		g.rigidbody.AddForce((new Vector3(0,-1,0))*10);
