@@ -56,7 +56,7 @@ public class PropControls : MonoBehaviour
 	
 	void Update()
 	{
-		virtualTimer();
+		WallTimer();
 		BulldozerTimer();
 	}
 	
@@ -69,16 +69,15 @@ public class PropControls : MonoBehaviour
 	{
 		// The name must hold an index after its first underscore, as in "Btn_2" giving 2;
 		// otherwise Split or Parse throws.
-		string causeStr = name.Split("_"[0])[1];
-	 	int causeInt = int.Parse(causeStr);
+		int setIndex = int.Parse(name.Split("_"[0])[1]);
 		
-		if(!puzzleManager.canExchange[causeInt])
+		if(!puzzleManager.canExchange[setIndex])
 			return;
 	
 		// Exchanging costs one piece from each of the set's four puzzle slots.
 		for(int i = 0; i < 4;i++)
 		{
-			puzzleManager.puzzle_Data[causeInt,i] -= 1;
+			puzzleManager.puzzle_Data[setIndex,i] -= 1;
 		}
 		
 		buttonScripts.CloseUIPlane();
@@ -94,15 +93,14 @@ public class PropControls : MonoBehaviour
 		// Purchases drop five coins and skip the set check; a puzzle-set trade drops three.
 		if(name != "Purchase")
 		{
-			string causeStr = name.Split("_"[0])[1];
-	 		int causeInt = int.Parse(causeStr);
+			int setIndex = int.Parse(name.Split("_"[0])[1]);
 			
-			if(!puzzleManager.canExchange[causeInt])
+			if(!puzzleManager.canExchange[setIndex])
 				return;
 			
 			for(int i = 0; i < 4;i++)
 			{
-				puzzleManager.puzzle_Data[causeInt,i] -= 1;
+				puzzleManager.puzzle_Data[setIndex,i] -= 1;
 			}
 			spawnerNum = 3;
 		}
@@ -143,15 +141,14 @@ public class PropControls : MonoBehaviour
 		
 		if(name != "Purchase")
 		{
-			string causeStr = name.Split("_"[0])[1];
-	 		int causeInt = int.Parse(causeStr);
+			int setIndex = int.Parse(name.Split("_"[0])[1]);
 			
-			if(!puzzleManager.canExchange[causeInt])
+			if(!puzzleManager.canExchange[setIndex])
 				return;
 			
 			for(int i = 0; i < 4;i++)
 			{
-				puzzleManager.puzzle_Data[causeInt,i] -= 1;
+				puzzleManager.puzzle_Data[setIndex,i] -= 1;
 			}
 			spawnerNum = 3;
 		}
@@ -187,17 +184,16 @@ public class PropControls : MonoBehaviour
 		
 		if(name != "Purchase")
 		{
-			string causeStr = name.Split("_"[0])[1];
-	 		int causeInt = int.Parse(causeStr);
+			int setIndex = int.Parse(name.Split("_"[0])[1]);
 			
-			if(!puzzleManager.canExchange[causeInt])
+			if(!puzzleManager.canExchange[setIndex])
 			{
 				return;
 			}
 			
 			for(int i = 0; i < 4;i++)
 			{
-				puzzleManager.puzzle_Data[causeInt,i] -= 1;
+				puzzleManager.puzzle_Data[setIndex,i] -= 1;
 			}
 			spawnerNum = 3;
 		}
@@ -370,7 +366,7 @@ public class PropControls : MonoBehaviour
 		upNum = 0;
 	}
 	
-	private void virtualTimer()
+	private void WallTimer()
 	{
 		// Counts the wall's hold time down; once it goes below zero the wall is lowered.
 		if(totalTime > 0f)
