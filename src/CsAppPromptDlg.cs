@@ -72,12 +72,8 @@ public class CsAppPromptDlg : MonoBehaviour
         }
         else
         {
-            System.DateTime Now = System.DateTime.Now;
-            System.TimeSpan ts = Now.Subtract(LeftTime);
-            double TmpIntevel = ts.TotalMinutes;
-            
             // 0.5 minutes is 30 s of local wall-clock time between pause and resume.
-            if(TmpIntevel > 0.5f)
+            if(System.DateTime.Now.Subtract(LeftTime).TotalMinutes > 0.5f)
 			{
                 IsShowPromptDlg = true;
             }
@@ -114,8 +110,8 @@ public class CsAppPromptDlg : MonoBehaviour
         IsHidePromptDlg = false;
     }
     
-    public void SetCoinsCount(float CornCount)
+    public void SetCoinsCount(float CoinsCount)
     {
-        Coins = CornCount;
+        Coins = CoinsCount;
     }
 }
