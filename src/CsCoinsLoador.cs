@@ -62,15 +62,9 @@ public class CsCoinsLoador : MonoBehaviour {
 		{
 			textPos = PuzzleObj.transform.position;
 		}
-		float CoinsTextPos_x = textPos.x;
-		float CoinsTextPos_y = textPos.y;
-		float CoinsTextPos_z = textPos.z;
 		
 		GameObject obj = ((GameObject) Instantiate(
-				scoreImage,new Vector3(
-					CoinsTextPos_x,
-					CoinsTextPos_y,
-					CoinsTextPos_z),
+				scoreImage,textPos,
 				scoreImage.transform.rotation));	
 				// This shader exposes _TintColor, which the fade coroutine reads and writes.
 				obj.renderer.material.shader = Shader.Find("Particles/Alpha Blended");
@@ -80,7 +74,7 @@ public class CsCoinsLoador : MonoBehaviour {
 		iTween.MoveTo(
 				obj,
 						iTween.Hash(
-						"y",CoinsTextPos_y + upHeight,
+						"y",textPos.y + upHeight,
 						"time",0.5f,
 						"oncomplete","ChangeImageToLight","oncompletetarget",gameObject,"oncompleteparams",obj));
 		
