@@ -2,7 +2,6 @@ using UnityEngine;
 
 
 public class DeletePrefs : MonoBehaviour {
-	public DeletePrefs() {}
 	// Use this for initialization
 	void Start () 
 	{
