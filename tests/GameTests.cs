@@ -7,8 +7,8 @@ using Xunit;
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>Each test starts the game as the start does, a fresh player with nothing saved.</summary>
-public class JobTests {
-	public JobTests() {
+public class GameTests {
+	public GameTests() {
 		PlayerPrefs.DeleteAll();
 		ButtonScripts.UI_PLANE_IS_OPEN = false;
 		GoogleIABPlugin.AnswerPaidForTest(false);
